@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class testCounter2 : MonoBehaviour
+{
+    /// <summary>
+    /// Start and Update are empty.
+    /// </summary>
+    void Start()
+    {
+    }
+
+    void Update()
+    {        		        
+    }
+}
