@@ -21,7 +21,7 @@ public class Attack
 	}
 	
 	/// <summary>
-	/// Rebuilds every group except ALL with the defaults (start at 5 s, one second apart), then
+	/// Rebuilds every group except NONE with the defaults (start at 5 s, one second apart), then
 	/// applies each command in order; later commands overwrite earlier ones.
 	/// </summary>
 	public static void ModifyAIData(string i_cmd, ref ZombieAIData[] zbAdList, ref RoomSetting rs)
@@ -44,7 +44,7 @@ public class Attack
 		foreach(string s in enum_names)
 		{
 			AttackGroup g = (AttackGroup)System.Enum.Parse(typeof(AttackGroup),s);
-			if(g == AttackGroup.ALL)
+			if(g == AttackGroup.NONE)
 			{
 				continue;
 			}

@@ -187,8 +187,7 @@ public class GameOverPlay : MonoBehaviour {
 
     #region Preseed
     /// <summary>
-    /// Inspector test hook; it looks up "GameOver", which differs from the "1.GameOver" name used
-    /// in OnEnable.
+    /// Inspector test hook; it looks up the same "1.GameOver" child as OnEnable.
     /// </summary>
     [ContextMenu("Play")]
     void Play()
@@ -196,7 +195,7 @@ public class GameOverPlay : MonoBehaviour {
         if (m_GameOverWord == null)
         {
             //ＧＡＭＥＯＶＥＲ
-            m_GameOverWord = transform.Find("GameOver").gameObject;
+            m_GameOverWord = transform.Find("1.GameOver").gameObject;
         }
 
         m_GameOverWord.renderer.enabled = true;

@@ -88,6 +88,7 @@ public class Play : MonoBehaviour {
 		// random speeds once under 10 seconds remain.
 		float[] table = new float[] { 00f, 00f, 10f, 10f, 15, 15f, 15f, 30f, 30f, 30f, 50f };
 		int level = PlayerPrefs.GetInt("LEVEL", 1);
+		S.V.level = level;
 		// Out-of-range or missing saved levels fall back to level 1.
 		if (level <= 0 || level > 10) level = 1;
 		timeForSpeedUp = table[level];

@@ -20,7 +20,7 @@ public class ZombieAIData
     /// </summary>
     public ZombieAIGroupData GetGroupData() 
     {
-        AttackGroup groupId = (group == AttackGroup.ALL) ? AttackGroup.A : group;
+        AttackGroup groupId = (group == AttackGroup.ALL) ? AttackGroup.GROUP_A : group;
         return roomSetting.GetGroupData(groupId);
     }
 	
@@ -30,7 +30,7 @@ public class ZombieAIData
 	public void Reset(RoomSetting rs) 
 	{
 		index = -1;
-		group = AttackGroup.NONE;
+		group = AttackGroup.ALL;
 		position = Vector3.zero;
         roomSetting = rs; // groupを参照
 

@@ -338,7 +338,7 @@ public class zbController : MonoBehaviour {
         ArmManager.ARM arm = S.V.ArmMamager.GetArm();
         // Only with no arm or the lance does the body go on to be absorbed; other arms end it as
         // DEAD.
-        if (arm == ArmManager.ARM.NONE || 
+        if (arm == ArmManager.ARM.NOARM || 
             arm == ArmManager.ARM.LANCEROLL) { // 刺されるビジュアルが始まる
 
             m_state = ZombieState.SOAKUPBODYSTART;

@@ -1,0 +1,2 @@
+public class HudOutOfHarpoon : HudKick {
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public static class Uitl {
+
+	public static void SetAlphaOnMaterial(Material m, float a)
+	{
+		Color c = m.color;
+		c.a = a;
+		m.color = c;
+	}
+}
