@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -7,9 +9,24 @@ using Xunit;
 
 public abstract class HostTest
 {
+	/// The web host stand-in, on a free port of this machine; the scripts' fixed URLs reach it through http_proxy.
+	protected static readonly WebHost Web = StartWeb();
+	protected static string Proxy;
+
+	static WebHost StartWeb()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		Proxy = "http://127.0.0.1:" + port;
+		return WebHost.Start(port);
+	}
+
 	protected HostTest()
 	{
 		Host.Reset();
+		Environment.SetEnvironmentVariable("http_proxy", Proxy);
 	}
 
 	/// A new object in the scene with the script on it.
