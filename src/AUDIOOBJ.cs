@@ -30,7 +30,8 @@ public class AUDIOOBJ : MonoBehaviour {
 		audiosrc.clip = m_clip;
 		audiosrc.loop = true;
 		if( m_playAfterLoading ){
-			audio.Play();
+			// Played through AUDIO, so it becomes the current music that STOPBGM fades.
+			AUDIO.PLAYBGM( m_url );
 		}
 	}
 }
