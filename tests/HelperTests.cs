@@ -142,13 +142,19 @@ public class HelperTests : HostTest
 	}
 
 	[Fact]
-	public void DetectLeakCountsTheLiveObjectsByType()
+	public void DebugHelpersCountTheLiveObjectsTimeAndShiftTheStrip()
 	{
 		Make<DetectLeak>("Leak");
 		new Material();
 		new GameObject("A");
 		Host.Frame();
 		Assert.Equal(new[] { "All 6", "Textures 0", "AudioClips 0", "Meshes 0", "Materials 1", "GameObjects 2", "Components 3" }, GUILayout.drawn);
+		testCounter counter = Make<testCounter>("Counter");
+		counter.gameObject.AddComponent<MeshRenderer>();
+		Dbg.TIME.Check();
+		Host.Frames(5);
+		Assert.Equal(0.1f, Dbg.TIME.Check(), 4);
+		Assert.Equal(new Vector2(0, 0.1f), counter.renderer.material.GetTextureOffset("_MainTex"));
 	}
 
 	[Fact]
