@@ -13,10 +13,7 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 one => new Vector2(1, 1);
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static bool operator ==(Vector2 a, Vector2 b) { Vector2 d = a - b; return d.x * d.x + d.y * d.y < 9.99999944E-11f; }
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
@@ -58,7 +55,6 @@ namespace UnityEngine
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
@@ -87,7 +83,6 @@ namespace UnityEngine
 		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
 		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		public static float Angle(Quaternion a, Quaternion b) { float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1); return d > 0.999999f ? 0 : Mathf.Acos(d) * 2 * Mathf.Rad2Deg; }
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			float h = angle * Mathf.Deg2Rad * 0.5f;
@@ -129,16 +124,14 @@ namespace UnityEngine
 			set { this = Euler(value); }
 		}
 		static float Wrap(double a) { a = a * 180 / Math.PI % 360; float f = (float)(a < 0 ? a + 360 : a) + 0f; return f >= 360 ? 0 : f; }
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Mix(a, b, t, false);
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Mix(a, b, t, true);
-		// both take the shorter way round and return a unit quaternion
-		static Quaternion Mix(Quaternion a, Quaternion b, float t, bool sph)
+		// the shorter way round, a unit quaternion
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);
 			float d = Dot(a, b), k = 1;
 			if (d < 0) { d = -d; k = -1; }
 			float wa = 1 - t, wb = t;
-			if (sph && d < 0.9995f)
+			if (d < 0.9995f)
 			{
 				float th = Mathf.Acos(d), s = Mathf.Sin(th);
 				wa = Mathf.Sin(wa * th) / s; wb = Mathf.Sin(t * th) / s;
@@ -195,7 +188,6 @@ namespace UnityEngine
 			}
 		}
 		Vector3 Mul(Vector3 v, float t) => new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03 * t, m10 * v.x + m11 * v.y + m12 * v.z + m13 * t, m20 * v.x + m21 * v.y + m22 * v.z + m23 * t);
-		public Vector3 MultiplyPoint(Vector3 v) => Mul(v, 1) / (m30 * v.x + m31 * v.y + m32 * v.z + m33);
 		public Vector3 MultiplyPoint3x4(Vector3 v) => Mul(v, 1);
 		public Vector3 MultiplyVector(Vector3 v) => Mul(v, 0);
 	}
@@ -213,8 +205,6 @@ namespace UnityEngine
 			center = (lo + hi) * 0.5f; extents = (hi - lo) * 0.5f;
 		}
 		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-		public bool Contains(Vector3 p) { Vector3 lo = min, hi = max; return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z; }
-		public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
 		// slab test: the distance along the ray to the entry point, 0 from inside; a box behind the ray misses
 		public bool IntersectRay(Ray ray, out float distance)
 		{
@@ -248,8 +238,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
 		public static bool operator ==(Color x, Color y) { float r = x.r - y.r, g = x.g - y.g, b = x.b - y.b, a = x.a - y.a; return r * r + g * g + b * b + a * a < 9.99999944E-11f; }
 		public static bool operator !=(Color x, Color y) => !(x == y);
 	}
@@ -263,14 +251,11 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity, Epsilon = float.Epsilon;
+		public const float PI = (float)Math.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Tan(float f) => (float)Math.Tan(f);
-		public static float Asin(float f) => (float)Math.Asin(f);
 		public static float Acos(float f) => (float)Math.Acos(f);
-		public static float Atan(float f) => (float)Math.Atan(f);
-		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);
@@ -282,17 +267,6 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
-		public static float Floor(float f) => (float)Math.Floor(f);
-		public static float Ceil(float f) => (float)Math.Ceiling(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
-		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static float Round(float f) => (float)Math.Round(f);
-		public static float Sign(float f) => f >= 0 ? 1 : -1;
-		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static bool Approximately(float a, float b) => Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8);
-		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
 		internal static string Fmt(params float[] v) => "(" + string.Join(", ", v.Select(f => f.ToString("F1", CultureInfo.InvariantCulture))) + ")";
 	}
 

@@ -75,10 +75,6 @@ namespace UnityEngine
 		internal bool m_prefab;
 		readonly Transform m_transform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -269,7 +265,6 @@ namespace UnityEngine
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(false); }
@@ -346,11 +341,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			Coroutines.Stop(this, methodName);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Coroutines.Stop(this, null);
 		}
 
 		public static void print(object message)

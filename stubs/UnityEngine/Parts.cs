@@ -42,7 +42,6 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) { m_props[name] = value; }
 		public Color GetColor(string name) { return Get(name, Color.white); }
 		public void SetTexture(string name, Texture value) { m_props[name] = value; }
-		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 value) { m_props[name + "_ST.offset"] = value; }
 		public Vector2 GetTextureOffset(string name) { return Get(name + "_ST.offset", Vector2.zero); }
 		public void SetTextureScale(string name, Vector2 value) { m_props[name + "_ST.scale"] = value; }
@@ -322,7 +321,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum AudioType { UNKNOWN, MPEG, WAV }
+	public enum AudioType { UNKNOWN, MPEG }
 
 	public class AudioClip : Object
 	{
@@ -375,7 +374,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider

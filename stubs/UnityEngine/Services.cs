@@ -102,9 +102,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary, Ended }
 
-	public enum KeyCode { None, A, B }
+	public enum KeyCode { A, B }
 
 	public struct Touch
 	{
