@@ -50,7 +50,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get { return s_frameCount; } }
 	}
 
 	/// The host's part: what the engine and its scenes do around the scripts. Each frame advances a fixed real step.
@@ -467,11 +466,6 @@ namespace UnityEngine
 				}
 			}
 			return none;
-		}
-
-		internal static bool Has(MonoBehaviour b, string name)
-		{
-			return Methods(b.GetType(), name).Length > 0;
 		}
 
 		/// Calls the method if the script has it; an exception is logged, as the engine does, and play goes on.
