@@ -27,6 +27,7 @@ public class HtmlGui : MonoBehaviour {
 		PlayerPrefs.SetInt("LEVEL", num);
 		PlayerPrefs.SetInt("PLAY", 1);
 		PlayerPrefs.SetFloat("LifeLevel", 100.0f);
+		PlayerPrefs.SetInt("SCORE", 0);
 
 		int n;
 		try {

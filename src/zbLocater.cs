@@ -144,11 +144,16 @@ public class zbLocater : MonoBehaviour
 		float len = wide / (m_numOfZombies+3);
 	
 		ZombieAIData [] zaidList = Attack.CreateAIData_Default(m_room.m_roomSetting);
-		Attack.ModifyAIData(m_room.m_roomSetting.cmd ,ref zaidList ,ref m_room.m_roomSetting);
-
 		// m_list always has 10 slots, so m_numOfZombies must not exceed 10 or the zaidList and
 		// poslist lookups run out of range.
 		Vector3 [] poslist = zbLocation.GetRandom(10);
+		for (int i=0; i<zaidList.Length; i++) 
+		{
+			// Spots come from the grid and are then lifted onto the top face of the floor bounds.
+			zaidList[i].position = new Vector3(poslist[i].x,floorY,poslist[i].z);
+		}
+		Attack.ModifyAIData(m_room.m_roomSetting.cmd ,ref zaidList ,ref m_room.m_roomSetting);
+
 		m_list = new zbController[10];
 		for (int i=0; i<m_numOfZombies; i++) 
 		{
@@ -156,8 +161,6 @@ public class zbLocater : MonoBehaviour
 			z.m_ForceStandUp = true;
 			z.m_zbAIData = zaidList[i];
 			zaidList[i].control = z;
-			// Spots come from the grid and are then lifted onto the top face of the floor bounds.
-			z.m_zbAIData.position = new Vector3(poslist[i].x,floorY,poslist[i].z);
 			z.gameObject.SetActiveRecursively(true);
 			m_list[i] = z;
 

@@ -257,7 +257,10 @@ public class LevelTests : HostTest
 			Assert.Same(z, z.m_zbAIData.control);
 			Assert.Equal(0.9f, z.m_zbAIData.attackspeed);
 		}
+		// [LV2] picks group A by FRONT: no other zombie stands nearer the front (smaller z).
 		Assert.Equal(3, loc.m_list.Count(z => z.m_zbAIData.group == AttackGroup.GROUP_A));
+		Assert.True(loc.m_list.Where(z => z.m_zbAIData.group == AttackGroup.GROUP_A).Max(z => z.transform.position.z)
+			<= loc.m_list.Where(z => z.m_zbAIData.group != AttackGroup.GROUP_A).Min(z => z.transform.position.z));
 		Assert.Equal(10, loc.m_list.Select(z => z.m_zbAIData.startAttacktime).Distinct().Count());
 		Assert.Equal(0, loc.GetNumberOfAlive());
 		loc.WakeUp();

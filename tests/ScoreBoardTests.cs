@@ -111,7 +111,7 @@ public class ScoreBoardTests : HostTest
 	}
 
 	[Fact]
-	public void ContinueWithoutPlayAndEndCountEveryPartAtOnceAndTheNextTallyStartsFromTheSavedScore()
+	public void ContinueWithoutPlayAndEndCountEveryPartAtOnceAndANewGameStartsFromZero()
 	{
 		Scene(1000, 1, 2, 3, 4);
 		PlayerPrefs.SetInt("HISCORE", 9000);
@@ -137,6 +137,16 @@ public class ScoreBoardTests : HostTest
 		Assert.Equal(10800, PlayerPrefs.GetInt("SCORE"));
 		Assert.Equal(10800, PlayerPrefs.GetInt("HISCORE"));
 		Assert.Equal(10800, PlayerPrefs.GetInt("highscore"));
+
+		// A new game from the level menu tallies and sends only its own parts: one head is 1000.
+		Make<HtmlGui>("HtmlGui");
+		HtmlGui.Goto("[LV3]", 3);
+		Play.m_numArms = Play.m_numLegs = Play.m_numBodys = 0;
+		Play.m_numHeads = 1;
+		HtmlScore.START();
+		HtmlScore.END(m_page);
+		Assert.Equal(1000, PlayerPrefs.GetInt("SCORE"));
+		Assert.Equal(10800, PlayerPrefs.GetInt("HISCORE"));
 		Assert.Empty(Host.Exceptions);
 	}
 
