@@ -53,6 +53,12 @@ public class AUDIO {
 			return;
 		}
 		ao = t.GetComponent<AUDIOOBJ>();
+		if( ao.audio == null ){
+			// Still loading: it plays once it is ready.
+			ao.m_playAfterLoading = true;
+			return;
+		}
+		ao.audio.volume = 1.0f;
 		ao.audio.Play();
 		s_audio = ao;
 	}
@@ -65,17 +71,19 @@ public class AUDIO {
 	}
 
 	static IEnumerator  StopBGM_Coroutine( float sec ){
+      // The fade keeps to the music that was current when it began, even if another is played.
+      AUDIOOBJ ao = s_audio;
       float start = Time.realtimeSinceStartup ; 
       float end   = (float)start + sec;
       while( (float)Time.realtimeSinceStartup < (float)end ){
       	// Uses real time, so the fade also runs while timeScale is 0; with 3 seconds, volume is
       	// 0.5 after 1.5 seconds.
       	float r = ((float)Time.realtimeSinceStartup - start ) / sec;
-      	s_audio.audio.volume = 1.0f - r;
+      	ao.audio.volume = 1.0f - r;
       	yield return null;
       }
       // The fade ends at 0 volume, not with Stop.
-      s_audio.audio.volume = 0.0f;
+      ao.audio.volume = 0.0f;
 
 	}
 }

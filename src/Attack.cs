@@ -215,9 +215,7 @@ public class Attack
 		for(int i=0;i<10;i++)
 		{
 			int index = -1;
-			// The upper bound is exclusive, so the last remaining entry is never picked until it
-			// is the only one left.
-			int iRnd = Random.Range(0,zb_showup_order.Count-1);
+			int iRnd = Random.Range(0,zb_showup_order.Count);
 			index = zb_showup_order[iRnd];
 			zb_showup_order.RemoveAt(iRnd);
 			

@@ -156,14 +156,18 @@ public class AttackEnterDoor : MonoBehaviour {
 			switch(m_edd.mode)
 			{
 			case ZombieEnterDoorData.MODE.RANDOM:
-				// Picks 0, 1 or 2. ATONETIME has no case, so it enters 0 and the entry index never
-				// advances.
+				// Picks 0, 1 or 2.
 				numToEnter = Random.Range(0,3);
 				break;
 			case ZombieEnterDoorData.MODE.ONEBYONE:
 				numToEnter = 1;
 				break;
+			case ZombieEnterDoorData.MODE.ATONETIME:
+				numToEnter = m_edd.numOfZombies;
+				break;
 			}
+			// No more than the entry has left to send.
+			numToEnter = Mathf.Min(numToEnter, m_edd.numOfZombies - m_numOfShowedUp);
 
 			// Never sends in more zombies than there are dead; for example, 1 dead and RANDOM
 			// picking 2 waits for another frame.

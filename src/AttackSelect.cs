@@ -64,14 +64,14 @@ public class AttackSelect {
         )
         {
             System.Collections.Generic.List<ZombieAIData> ai_list = new System.Collections.Generic.List<ZombieAIData>();
-            // Each pick takes from entries still in ALL; once a target is regrouped it leaves the
-            // pool, so picks do not repeat. An empty pool throws.
+            // Each pick takes from entries still in ALL and not picked yet, so picks do not repeat,
+            // also when the group is ALL. An empty pool throws.
             for(int i=0;i<num;i++)
             {
                 System.Collections.Generic.List<ZombieAIData> aiGroupList = new System.Collections.Generic.List<ZombieAIData>();
                 foreach(ZombieAIData zbAd in zaidList)
                 {
-                    if(zbAd.group == AttackGroup.ALL)
+                    if(zbAd.group == AttackGroup.ALL && !ai_list.Contains(zbAd))
                     {
                         aiGroupList.Add(zbAd);
                     }
@@ -83,9 +83,7 @@ public class AttackSelect {
                 {
                     case SELECT_BIAS.RANDOM:
                     {
-                        // The upper bound is exclusive, so the last candidate is never picked
-                        // while there are two or more.
-                        int iRnd = Random.Range(0,aiGroupList.Count-1);
+                        int iRnd = Random.Range(0,aiGroupList.Count);
                         target = aiGroupList[iRnd];
                         break;
                     }
@@ -111,7 +109,7 @@ public class AttackSelect {
                                 }
                             }
                         }
-                        target = front_list[Random.Range(0,front_list.Count-1)];
+                        target = front_list[Random.Range(0,front_list.Count)];
                         break;
                     }
                     case SELECT_BIAS.SIDE:

@@ -75,9 +75,7 @@ public class AttackTime
 		// Gives each zombie an attack time in random order, spaced by the interval; for example
 		// start 5 and interval 0.7 give 5, 5.7, 6.4 and so on.
 		while (list.Count > 0) {
-			// Random.Range with ints excludes the upper bound, so the last entry is only picked
-			// once it is the only one left.
-			ZombieAIData aidata = list[UnityEngine.Random.Range(0, list.Count - 1)];
+			ZombieAIData aidata = list[UnityEngine.Random.Range(0, list.Count)];
 			aidata.startAttacktime = time;
 			
 			time += gd.interval;

@@ -68,15 +68,15 @@ public class HUDCounter : MonoBehaviour {
 		float q = (int)c;
 		if(d<=m_analog_flip_v)
 		{
-			// With v=0.1, 5.05 gives 4.6; the digit is half-way back toward the previous one.
-			float ret = q-1 + 0.5f + d/0.5f * 0.5f;
+			// With v=0.1, 5.05 gives 4.75: the roll from the previous digit ends on 5 at 5.1.
+			float ret = q-1 + 0.5f + d/m_analog_flip_v * 0.5f;
 			return ret;
 		}
 		else if(d >= (1-m_analog_flip_v))
 		{
 			float a = d - ( 1-m_analog_flip_v );
-			// With v=0.1, 5.95 gives 5.05, just past the whole digit.
-			float ret = q + a/0.5f*0.5f;
+			// With v=0.1, 5.95 gives 5.25: the roll to the next digit is half-way at 6.
+			float ret = q + a/m_analog_flip_v*0.5f;
 			return ret;
 		}
 		return q;

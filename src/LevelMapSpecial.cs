@@ -18,11 +18,10 @@ public class LevelMapSpecial : MonoBehaviour {
 	{
 		foreach (PosData pd in zombies)
 		{
-			// Sorts by object name only; pos_names is left unchanged, so the two arrays can fall
-			// out of step.
-			System.Array.Sort(pd.pos, (GameObject a , GameObject b)=>{
+			// Sorts by object name; pos_names moves with pos, so the two arrays stay in step.
+			System.Array.Sort(pd.pos, pd.pos_names, System.Collections.Generic.Comparer<GameObject>.Create((GameObject a , GameObject b)=>{
 				return a.name.CompareTo(b.name);
-			});
+			}));
 		}
 	}
 }

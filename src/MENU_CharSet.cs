@@ -38,6 +38,7 @@ public void Set(char c){
     }
     else{
        // blank文字を指定する
+       renderer.enabled = false;
        m_id = fmt.Length;
        Set();
     }

@@ -16,6 +16,7 @@ public void Set(string numbers){
              char c = numbers[i];
              if(bFirst == false && c == '0' && i != m_list.Length-1){
                  m_list[i].SetSpace();      
+                 bDone = true;
              }
              else{
                  bFirst = true;
@@ -25,8 +26,8 @@ public void Set(string numbers){
                  }
              }
          }
-         // Cells with no matching character, or with a non-digit character, keep rolling instead
-         // of showing a blank.
+         // Cells with no matching character, or with a non-digit character, keep rolling; blanked
+         // leading zeros do not.
          if(!bDone){
             m_list[i].StartRotation();
          }

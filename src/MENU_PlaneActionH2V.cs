@@ -33,8 +33,9 @@ void OnDisable(){
 	EnableRender(false);
 }
 void OnOrientation(bool bPortrait){
-	// Restarts the grow-in on a rotation so that the item animates into its new layout.
-	StopCoroutine("Flow");
+	// Restarts the grow-in on a rotation so that the item animates into its new layout; the
+	// running one stops with the scale steps it started.
+	StopAllCoroutines();
 	EnableRender(false);
 	StartCoroutine("Flow");
 }

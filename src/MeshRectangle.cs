@@ -14,7 +14,7 @@ public class MeshRectangle : MonoBehaviour {
 
 	void Awake(){
 		m_mf = GetComponent<MeshFilter>();
-		m_mf.mesh =  CreateOneRectangle(1.0f, 1.0f);
+		m_mf.mesh =  CreateOneRectangle(m_width, m_height);
 		if( Application.isEditor ){
 			m_mf.sharedMesh.RecalculateBounds();
 		}else{

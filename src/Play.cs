@@ -44,8 +44,8 @@ public class Play : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Drives one play session: reset counters, set up the world, then loop room by room until
-	/// death, time up or room completion.
+	/// Drives one play session: reset counters, set up the world, then play the room until death,
+	/// time up or room completion, and go on to the score scene.
 	/// </summary>
 	private IEnumerator Flow()
 	{
@@ -225,6 +225,7 @@ public class Play : MonoBehaviour {
 
 			// ScoreBoard
 			Application.LoadLevel("Score");
+			yield break;
 		}
 	}
 

@@ -100,7 +100,7 @@ public class SpKushizashi : MonoBehaviour
 		List<zbController> wk = new List<zbController>(list);
 		Vector3 bpos = m_body.transform.position;
 		wk.Sort((zbController a, zbController b) => 
-			(int)((bpos - a.transform.position).sqrMagnitude - (bpos - b.transform.position).sqrMagnitude) );
+			(bpos - a.transform.position).sqrMagnitude.CompareTo((bpos - b.transform.position).sqrMagnitude) );
 
 		return wk.ToArray();
 	}
@@ -141,7 +141,7 @@ public class SpKushizashi : MonoBehaviour
 
 			// 対象のコライダーだけ回す
 			Quaternion qt = m_body.transform.rotation;
-			qt.SetLookRotation(tgtZ.GetHead().transform.position, Vector3.right);
+			qt.SetLookRotation(tgtZ.GetHead().transform.position - m_body.transform.position, Vector3.right);
 			yield return StartCoroutine(Move.linear_Quatanion(m_body.transform.rotation, qt , 0.2f, q => m_body.transform.rotation = q ));
 
 			yield return null;

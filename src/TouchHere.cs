@@ -12,11 +12,12 @@ public string	msgToSendUpwards = "GotoNext";
 public AudioSource se;
 
 bool bDone;
-void OnEanble(){
+void OnEnable(){
    bDone = false;
 }
 void Touched(){
    if(bDone) return;
+   bDone = true;
    StartCoroutine(Flow());
 }
 IEnumerator Flow(){

@@ -27,16 +27,15 @@ public class TryAgain : MonoBehaviour {
 	{
 		while ( true )
 		{
-			// Step per physics tick is m_speed * fixedDeltaTime; at 0.02 s and speed 100 the step
-			// is 2, so each ramp lasts a single tick.
-			for(float i = 0 ; i <= 1.0f ; i += m_speed*Time.fixedDeltaTime)
+			// m_speed is in percent a second: at speed 100 each ramp lasts a second.
+			for(float i = 0 ; i <= 1.0f ; i += m_speed*0.01f*Time.fixedDeltaTime)
 			{		
 				float a = Mathf.Clamp01( i );
 				SetAlpha2( a );
 				yield return new WaitForFixedUpdate();
 			}
 
-			for(float i = 0 ; i <= 1.0f ; i += m_speed*Time.fixedDeltaTime)
+			for(float i = 0 ; i <= 1.0f ; i += m_speed*0.01f*Time.fixedDeltaTime)
 			{		
 				float a = Mathf.Clamp01( 1-i );
 				SetAlpha2( a );

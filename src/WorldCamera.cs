@@ -27,9 +27,8 @@ public class WorldCamera : MonoBehaviour {
 		if( sr > ly ){
 			Debug.Log("TST DGDSGSD");
 			float hh = Screen.height * 0.5f / dz;
-			// Sets the FOV to about half the screen height over dz, in radians turned into
-			// degrees, with no arctangent.
-			camera.fieldOfView =  hh * Mathf.Rad2Deg ;
+			// The FOV that spans half the screen height at depth dz on either side.
+			camera.fieldOfView =  2.0f * Mathf.Atan( hh ) * Mathf.Rad2Deg ;
 		}
 
 	}

@@ -77,6 +77,7 @@ public class ZombieEnterDoorData
     {
         RANDOM,
         ONEBYONE,
+        ATONETIME,
     }
     public AttackGroup group;
     public MODE mode;

@@ -26,13 +26,14 @@ public class pr {
 	}
 
 	/// <summary>
-	/// The group name is the second token and must match an AttackGroup name exactly; on a parse
-	/// failure this logs and returns NONE.
+	/// The group name is the second token and must match an AttackGroup name exactly; with no such
+	/// token or on a parse failure this logs and returns NONE.
 	/// </summary>
 	public static AttackGroup GetGroup(string[] paras)
 	{
         if (paras == null || paras.Length < 2) {
             UnityEngine.Debug.LogError("Unexpexted");
+            return AttackGroup.NONE;
         }
 
         try {

@@ -112,6 +112,8 @@ public class ranking
 				if( string.IsNullOrEmpty(www2.error) ) {
 					LIST24HR = Parse(www2.text);
 					Debug.Log(www2.text);
+				} else {
+					LIST24HR = new data[0];
 				}
 			}
 			w.location.href = web+ "ranking.html?in24hr=" + n;

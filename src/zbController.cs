@@ -145,7 +145,7 @@ public class zbController : MonoBehaviour {
                 (m_zbAIData.GetGroupData().attrib == GROUP_ATRIBUTE.STANDUP)) 
             {
                 m_ForceStandUp = false;
-                m_curAnimation = "standup";
+                m_curAnimation = "standup_walk";
                 animation.Play("standup_walk");
                 // Samples the first frame so the zombie shows the lying pose until the
                 // random-delayed stand-up starts.
@@ -165,6 +165,7 @@ public class zbController : MonoBehaviour {
 
         m_state = ZombieState.NONE;
         m_hitParts = ZombieParts.NONE;
+        m_numHitInBody = 0;
         m_wallBlood = null;
         m_isExplosionFronPlayer = false;
 
@@ -281,8 +282,8 @@ public class zbController : MonoBehaviour {
             m_numHitInBody++;
         }
 
-        // The first m_numHitInBodyForTorarable body hits only stagger; the count never resets
-        // here, so later hits kill.
+        // The first m_numHitInBodyForTorarable body hits only stagger; the count resets only when
+        // the zombie is enabled again, so later hits kill.
         if ((m_IgnoranceOfHittingLimb && isLimbHit) ||                                             // 手足無敵
             (isBodyHit && m_numHitInBodyForTorarable > 0 && m_numHitInBody <= m_numHitInBodyForTorarable)) {     // 体回避数
             StartCoroutine(Hit_NoDamageFlow());

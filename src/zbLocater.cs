@@ -144,8 +144,8 @@ public class zbLocater : MonoBehaviour
 		float len = wide / (m_numOfZombies+3);
 	
 		ZombieAIData [] zaidList = Attack.CreateAIData_Default(m_room.m_roomSetting);
-		// m_list always has 10 slots, so m_numOfZombies must not exceed 10 or the zaidList and
-		// poslist lookups run out of range.
+		// One entry and one slot a placed zombie; m_numOfZombies must not exceed the 10 grid spots.
+		System.Array.Resize(ref zaidList, m_numOfZombies);
 		Vector3 [] poslist = zbLocation.GetRandom(10);
 		for (int i=0; i<zaidList.Length; i++) 
 		{
@@ -154,7 +154,7 @@ public class zbLocater : MonoBehaviour
 		}
 		Attack.ModifyAIData(m_room.m_roomSetting.cmd ,ref zaidList ,ref m_room.m_roomSetting);
 
-		m_list = new zbController[10];
+		m_list = new zbController[m_numOfZombies];
 		for (int i=0; i<m_numOfZombies; i++) 
 		{
 			zbController z = GetNewZombie ();
@@ -169,7 +169,6 @@ public class zbLocater : MonoBehaviour
 	}
 
 	public void WakeUp(){
-		// Every slot of m_list must be filled, or the lambda meets a null.
 		System.Array.ForEach(m_list,(z)=>{
 			z.ForceWakeUp();
 		});
@@ -311,8 +310,7 @@ public class zbLocater : MonoBehaviour
 				if (z.m_zbAIData.showUpTime < dt) {
 					for (var i = 0; i < m_list.Length; i++) {
 						if (m_list [i].GetState () == ZombieState.EXPLOADED) {
-							// Only the component is destroyed here, not its GameObject.
-							Destroy (m_list [i]);
+							Destroy (m_list [i].gameObject);
 							m_list [i] = z;
 							z.FalldownAndWakeUp (floorY);
 							m_listRevive.Remove (z);

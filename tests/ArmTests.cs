@@ -133,11 +133,18 @@ public class ArmTests : PlayScene
 	{
 		Build(2, -200, -2);
 		zbController[] zs = WakeUp();
+		Transform body = S.V.SpKushizashi.m_body.transform;
+		S.V.SpKushizashi.transform.position = new Vector3(3, 2, -5);
 		Touch(m_lever.m_lever.transform.position);
 		Assert.True(Host.RunUntil(() => S.V.ArmMamager.GetArm() == ArmManager.ARM.KUSHIZASHI, 100));
 		Touch(Part(zs[0], "Head"));
 		Assert.True(S.V.SpKushizashi.GetActive());
 		Assert.False(S.V.Marker.gameObject.activeSelf);
+		// The body first turns to face the farthest zombie's head.
+		zbController far = zs.OrderBy(z => (z.transform.position - body.position).sqrMagnitude).Last();
+		Vector3 to = far.GetHead().transform.position - body.position;
+		Host.RunSeconds(0.22f);
+		Assert.Equal(1, Vector3.Dot(body.rotation * Vector3.forward, to.normalized), 3);
 		Assert.True(Host.RunUntil(() => zs.Any(z => z.GetState() == ZombieState.SPECIALHIT), 100));
 		Transform p0 = S.V.SpKushizashi.m_body.transform.Find("p0");
 		Vector3 at = p0.localPosition;

@@ -61,6 +61,10 @@ public class DisplayTests : HostTest
 		Host.Frames(21);
 		Assert.Equal(0.7f, Offset(d[0]).x, 5);
 		Assert.False(Rolls(d[0]));
+		// A cell blanked as a leading zero does not roll.
+		show.Set("15");
+		show.Set("05");
+		Assert.False(Rolls(d[2]));
 	}
 
 	[Fact]
@@ -114,10 +118,11 @@ public class DisplayTests : HostTest
 		chars.m_list = c.Select(x => x.gameObject).ToArray();
 		chars.Set("b!~d9");
 		Assert.Equal(new[] { 1, 36, 47, 3 }, c.Select(x => x.m_id));
-		// The blank is the cell past the 47 characters of the strip.
-		Assert.Equal(1f, Offset(c[2]).x, 5);
+		// A blank hides its cell.
+		Assert.Equal(new[] { true, true, false, true }, c.Select(x => x.renderer.enabled));
 		chars.Set("z");
 		Assert.Equal(new[] { 25, 47, 47, 47 }, c.Select(x => x.m_id));
+		Assert.Equal(new[] { true, false, false, false }, c.Select(x => x.renderer.enabled));
 	}
 
 	[Fact]

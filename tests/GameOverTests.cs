@@ -163,19 +163,21 @@ public class GameOverTests : HostTest
 	public void TryAgainBlinksAndATouchReloadsTheFirstSceneAfterASecond()
 	{
 		GameObject go = Shape("7.TryAgain", null);
-		go.AddComponent<TryAgain>().m_speed = 5;
+		go.AddComponent<TryAgain>();
 		GameOverTouched touched = go.AddComponent<GameOverTouched>();
 		touched.m_se = go.AddComponent<AudioSource>();
-		float[] alpha = new float[40];
+		float[] alpha = new float[120];
 		for (int i = 0; i < alpha.Length; i++)
 		{
 			Host.Frame();
 			alpha[i] = go.renderer.material.GetFloat("_Alpha2");
 		}
-		// Up from 0 to 1 a tenth a step, then down, then up again.
-		Assert.Equal(0.1f, alpha[0], 4);
-		Assert.Contains(1f, alpha);
-		Assert.Contains(0f, alpha.Skip(System.Array.IndexOf(alpha, 1f)));
+		// At the default speed, up from 0 to 1 over a second, then down again.
+		Assert.Equal(0.02f, alpha[0], 4);
+		Assert.Equal(0.5f, alpha[24], 3);
+		int top = System.Array.IndexOf(alpha, alpha.Max());
+		Assert.InRange(top, 48, 50);
+		Assert.InRange(alpha.Skip(top).Min(), 0, 0.02f);
 		go.SendMessage("Touched");
 		Assert.True(touched.m_se.isPlaying);
 		Host.RunSeconds(0.9f);

@@ -91,7 +91,7 @@ public class HelperTests : HostTest
 		sp.zombies = new[] { new LevelMapSpecial.PosData { pos = new[] { db.gameObject, da.gameObject }, pos_names = new[] { "b", "a" } } };
 		sp.SendMessage("Sort");
 		Assert.Equal(new[] { da.gameObject, db.gameObject }, sp.zombies[0].pos);
-		Assert.Equal(new[] { "b", "a" }, sp.zombies[0].pos_names);
+		Assert.Equal(new[] { "a", "b" }, sp.zombies[0].pos_names);
 	}
 
 	static MapFormat.map P(string name, float x)

@@ -263,12 +263,18 @@ public class HudTests : HostTest
 		cam.SetActive(false);
 		Screen.SetResolution(480, 800, true);
 		cam.SetActive(true);
-		// Half the height over the depth at which 240 spans the view, taken as radians.
-		Assert.Equal(400 * Mathf.Tan(60 * Mathf.Deg2Rad) / 240 * Mathf.Rad2Deg, cam.camera.fieldOfView, 2);
+		// The angle that spans half the height on either side at the depth at which 240 spans the view.
+		Assert.Equal(2 * System.Math.Atan(400 * Mathf.Tan(60 * Mathf.Deg2Rad) / 240) * Mathf.Rad2Deg, cam.camera.fieldOfView, 2);
 
-		Mesh quad = new GameObject("Rect").AddComponent<MeshRectangle>().GetComponent<MeshFilter>().mesh;
+		GameObject rect = new GameObject("Rect");
+		rect.SetActive(false);
+		MeshRectangle shape = rect.AddComponent<MeshRectangle>();
+		shape.m_width = 2;
+		shape.m_height = 3;
+		rect.SetActive(true);
+		Mesh quad = rect.GetComponent<MeshFilter>().mesh;
 		Assert.Equal(new[] { 0, 2, 3, 0, 3, 1 }, quad.triangles);
-		Assert.Equal(new Vector3(1, 1, 0), quad.bounds.size);
+		Assert.Equal(new Vector3(2, 3, 0), quad.bounds.size);
 		Assert.Empty(Host.Exceptions);
 	}
 

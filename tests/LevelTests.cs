@@ -156,17 +156,17 @@ public class LevelTests : HostTest
 		Assert.All(ai, d => Assert.Equal(1.1f, d.attackspeed));
 		Assert.Equal(2, gb.restTrigger);
 		Assert.Equal(0, ga.restTrigger);
-		// [LV4]: A by RANDOM, a falling wave; [LV6]: two door waves.
+		// [LV4]: A by RANDOM, a falling wave; [LV6]: three door waves.
 		rs = Modify("[LV4]", out ai);
 		Assert.Equal(3, rs.GetGroupData(AttackGroup.GROUP_A).list.Distinct().Count(d => d.group == AttackGroup.GROUP_A));
 		ZombieFalldownData fd = rs.GetFalldownData(0);
 		Assert.Equal(1, rs.GetFalldownDataCount());
 		Assert.Equal(new object[] { AttackGroup.GROUP_Z, 2, 2, 1, 1, 0.5f }, new object[] { fd.group, fd.rest, fd.num_random, fd.num_front, fd.num_side, fd.interval });
 		rs = Modify("[LV6]", out ai);
-		ZombieEnterDoorData e0 = rs.GetEnterDoorData(0), e1 = rs.GetEnterDoorData(1);
-		Assert.Equal(2, rs.GetEnterDoorDataCount());
-		Assert.Equal(new object[] { AttackGroup.GROUP_Y, ZombieEnterDoorData.MODE.RANDOM, 4, 1f, AttackGroup.GROUP_Z, ZombieEnterDoorData.MODE.ONEBYONE, 3, 1.2f },
-			new object[] { e0.group, e0.mode, e0.numOfZombies, e0.timescale, e1.group, e1.mode, e1.numOfZombies, e1.timescale });
+		ZombieEnterDoorData e0 = rs.GetEnterDoorData(0), e1 = rs.GetEnterDoorData(1), e2 = rs.GetEnterDoorData(2);
+		Assert.Equal(3, rs.GetEnterDoorDataCount());
+		Assert.Equal(new object[] { AttackGroup.GROUP_Y, ZombieEnterDoorData.MODE.RANDOM, 3, 1f, AttackGroup.GROUP_Z, ZombieEnterDoorData.MODE.ONEBYONE, 2, 1.2f, ZombieEnterDoorData.MODE.ATONETIME },
+			new object[] { e0.group, e0.mode, e0.numOfZombies, e0.timescale, e1.group, e1.mode, e1.numOfZombies, e1.timescale, e2.mode });
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -176,7 +176,7 @@ public class LevelTests : HostTest
 		Data("CMDLIST.txt", "before any block\n[T]\nSETSPEED ALL ATTACK=9\n[T]\n"
 			+ "SELECT GROUP_A BIAS=FRONT NUM=2\nSELECT GROUP_A BIAS=FRONT NUM=1 ATR=STANDUP\n"
 			+ "SETTIME ALL START=2 INTERVAL=0.5\nSETTIME GROUP_A INTERVAL=3\n"
-			+ "SETSPEED ALL ATTACK=2\nSETSPEED GROUP_A ATTACK=3\nTRIGGER GROUP_A REST=1\nTRIGGER GROUP_A\n");
+			+ "SETSPEED ALL ATTACK=2\nSETSPEED GROUP_A ATTACK=3\nTRIGGER GROUP_A REST=1\nTRIGGER GROUP_A\n[U]\nSELECT ALL BIAS=FRONT NUM=2\n");
 		Commands();
 		ZombieAIData[] ai;
 		ZombieAIGroupData ga = Modify("[T]", out ai).GetGroupData(AttackGroup.GROUP_A);
@@ -189,6 +189,11 @@ public class LevelTests : HostTest
 		Assert.Equal(3f, ai[4].attackspeed);
 		Assert.All(ai.Where(d => d != ai[4]), d => Assert.Equal(2f, d.attackspeed));
 		Assert.Equal(0, ga.restTrigger);
+		// Picks for ALL stay in the pool, yet none is picked twice: the two front-most.
+		ZombieAIData[] all = Modify("[U]", out ai).GetGroupData(AttackGroup.ALL).list;
+		Assert.Equal(new[] { ai[0], ai[7] }, all);
+		// A command with no group gives NONE.
+		Assert.Equal(AttackGroup.NONE, pr.GetGroup(new[] { "SETTIME" }));
 		Assert.Throws<NullReferenceException>(() => Modify("[NOPE]", out ai));
 	}
 
@@ -222,7 +227,7 @@ public class LevelTests : HostTest
 			floor.localScale = new Vector3(10, 0.5f, 16);
 			zbLocater l = Make<zbLocater>("Locater", r.transform);
 			l.m_prefabMeteo = zombie;
-			l.m_numOfZombies = 10;
+			l.m_numOfZombies = 8;
 			return r;
 		};
 		BilldingManager bm = Make<BilldingManager>("BilldingManager");
@@ -236,7 +241,7 @@ public class LevelTests : HostTest
 		zbLocater loc = S.V.Zombies;
 		Assert.Equal("Wood(Clone)", bm.GetCurRoom().name);
 		Assert.Same(lm.m_buildingData.roomSettings[2], bm.GetCurRoom().m_roomSetting);
-		// A WOOD room's pool is 20; ten stand on distinct grid spots lifted to the floor's top (y 1).
+		// A WOOD room's pool is 20; eight stand on distinct grid spots lifted to the floor's top (y 1), one a slot.
 		Assert.Equal(20, loc.transform.childCount);
 		List<Vector3> spots = new List<Vector3>();
 		for (int x = 0; x <= zbLocation.MAX_X; x++)
@@ -246,8 +251,9 @@ public class LevelTests : HostTest
 				spots.Add(zbLocation.GetPos(x, y));
 			}
 		}
-		Assert.Equal(10, loc.m_list.Distinct().Count(z => z.gameObject.activeSelf));
-		Assert.Equal(10, loc.m_list.Select(z => z.transform.position).Distinct().Count());
+		Assert.Equal(8, loc.m_list.Length);
+		Assert.Equal(8, loc.m_list.Distinct().Count(z => z.gameObject.activeSelf));
+		Assert.Equal(8, loc.m_list.Select(z => z.transform.position).Distinct().Count());
 		foreach (zbController z in loc.m_list)
 		{
 			Vector3 p = z.transform.position;
@@ -261,13 +267,13 @@ public class LevelTests : HostTest
 		Assert.Equal(3, loc.m_list.Count(z => z.m_zbAIData.group == AttackGroup.GROUP_A));
 		Assert.True(loc.m_list.Where(z => z.m_zbAIData.group == AttackGroup.GROUP_A).Max(z => z.transform.position.z)
 			<= loc.m_list.Where(z => z.m_zbAIData.group != AttackGroup.GROUP_A).Min(z => z.transform.position.z));
-		Assert.Equal(10, loc.m_list.Select(z => z.m_zbAIData.startAttacktime).Distinct().Count());
+		Assert.Equal(8, loc.m_list.Select(z => z.m_zbAIData.startAttacktime).Distinct().Count());
 		Assert.Equal(0, loc.GetNumberOfAlive());
 		loc.WakeUp();
-		Assert.Equal(new[] { 10, 10, 0, 3 }, new[] { loc.GetNumberOfAlive(), loc.GetNumberOfAliveOrHit(), loc.GetNumberOfDead(), loc.GetNumberOfAliveGroup(AttackGroup.GROUP_A) });
+		Assert.Equal(new[] { 8, 8, 0, 3 }, new[] { loc.GetNumberOfAlive(), loc.GetNumberOfAliveOrHit(), loc.GetNumberOfDead(), loc.GetNumberOfAliveGroup(AttackGroup.GROUP_A) });
 		loc.m_list[0].speciallyHit();
 		loc.m_list[1].gameObject.SetActive(false);
-		Assert.Equal(new[] { 8, 8, 0 }, new[] { loc.GetNumberOfAlive(), loc.GetNumberOfAliveOrHit(), loc.GetNumberOfDead() });
+		Assert.Equal(new[] { 6, 6, 0 }, new[] { loc.GetNumberOfAlive(), loc.GetNumberOfAliveOrHit(), loc.GetNumberOfDead() });
 		// The stand-ups (with their sound) come within 1.5 s.
 		Host.RunSeconds(2);
 		Assert.Empty(Host.Exceptions);

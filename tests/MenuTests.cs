@@ -3,6 +3,17 @@ using Xunit;
 
 public class MenuTests : HostTest
 {
+	/// Counts the GotoNext messages that reach its object.
+	class Receiver : MonoBehaviour
+	{
+		public int m_count;
+
+		void GotoNext()
+		{
+			m_count++;
+		}
+	}
+
 	/// Before a camera at the origin, x -2.4 is under a touch at 200, 2.4 under 600 (800x480).
 	static T Item<T>(string name, float x, Transform parent = null) where T : Component
 	{
@@ -40,8 +51,8 @@ public class MenuTests : HostTest
 		GUITouchControl gui = Touchable();
 		TouchWWW www = Item<TouchWWW>("Web", -2.4f);
 		www.url = "u";
-		MENU_Simple menu = Make<MENU_Simple>("Menu");
-		TouchHere here = Item<TouchHere>("Here", 2.4f, menu.transform);
+		Receiver screen = Make<Receiver>("Screen");
+		TouchHere here = Item<TouchHere>("Here", 2.4f, screen.transform);
 		here.wait = 0.3f;
 		here.se = Make<AudioSource>("SE");
 		here.se.clip = new AudioClip { length = 1 };
@@ -57,12 +68,19 @@ public class MenuTests : HostTest
 		Assert.DoesNotContain("OpenURL u", Host.Logs);
 		Host.RunSeconds(0.06f);
 		Assert.Single(Host.Logs, "OpenURL u");
+		// Touched twice, it sends its message up once, after its wait; enabled again, it answers a touch again.
 		Touch(600, TouchPhase.Began);
-		Host.RunSeconds(0.26f);
-		Assert.True(menu.gameObject.activeSelf);
-		Host.RunSeconds(0.06f);
-		Assert.False(menu.gameObject.activeSelf);
+		Touch(600, TouchPhase.Began);
+		Host.RunSeconds(0.24f);
+		Assert.Equal(0, screen.m_count);
+		Host.RunSeconds(0.4f);
+		Assert.Equal(1, screen.m_count);
 		Assert.True(here.se.isPlaying);
+		here.gameObject.SetActive(false);
+		here.gameObject.SetActive(true);
+		Touch(600, TouchPhase.Began);
+		Host.RunSeconds(0.32f);
+		Assert.Equal(2, screen.m_count);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -117,6 +135,12 @@ public class MenuTests : HostTest
 		Host.RunSeconds(1.5f);
 		Assert.Equal(new Vector3(1, 2, 1), t.localScale);
 		Assert.True(r.enabled);
+		// Turned again while growing in, it grows to the new orientation's scale.
+		Screen.SetResolution(800, 480, true);
+		Host.RunSeconds(0.7f);
+		Screen.SetResolution(480, 800, true);
+		Host.RunSeconds(2);
+		Assert.Equal(new Vector3(1, 2, 1), t.localScale);
 		Touch(240, TouchPhase.Began, 0, 400);
 		Assert.Equal(1f, r.material.GetFloat("_Alpha2"));
 		Host.RunSeconds(0.6f);

@@ -277,12 +277,13 @@ public class PlayTests : PlayScene
 		// Killed by the lance roll, they soak up: eight exploded slots.
 		S.V.ArmChangeManager.Request(30);
 		Shoot(zs.Take(8), false);
-		Assert.True(Host.RunUntil(() => S.V.Zombies.m_list.Count(z => !zs.Contains(z)) >= 7, 1000));
+		Assert.True(Host.RunUntil(() => S.V.Zombies.m_list.Count(z => !zs.Contains(z)) >= 8, 1000));
 		Host.RunSeconds(2);
 		zbController[] entered = S.V.Zombies.m_list.Where(z => !zs.Contains(z)).ToArray();
-		// RANDOM sends 0 to 2 at a time, so the first entry (4) may take a fifth; the second (ONEBYONE) takes 3.
-		Assert.InRange(entered.Count(z => z.m_zbAIData.group == AttackGroup.GROUP_Y), 4, 5);
-		Assert.Equal(3, entered.Count(z => z.m_zbAIData.group == AttackGroup.GROUP_Z));
+		// RANDOM sends 0 to 2 at a time but no more than its 3; ONEBYONE its 2; ATONETIME its 3 together.
+		Assert.Equal(3, entered.Count(z => z.m_zbAIData.group == AttackGroup.GROUP_Y));
+		Assert.Equal(2, entered.Count(z => z.m_zbAIData.group == AttackGroup.GROUP_Z));
+		Assert.Equal(3, entered.Count(z => z.m_zbAIData.group == AttackGroup.GROUP_X));
 		Assert.All(entered, z => Assert.Contains(z.m_zbAIData.position, Enumerable.Range(-4, 9).Select(x => new Vector3(x, 0, 6))));
 		Assert.All(entered, z => Assert.Equal(ZombieState.ALIVE, z.GetState()));
 		Assert.Empty(Host.Exceptions);
@@ -292,6 +293,8 @@ public class PlayTests : PlayScene
 	public void RoofRoomDropsTheNextWaveIntoExplodedSlotsAndEndsAfterTheLastEntry()
 	{
 		Build(4, -200, -2);
+		// A slow door: Play's own wait for the score scene ends first.
+		Host.AddClip(m_door, "steeldoor", 8);
 		zbController[] zs = WakeUp();
 		Shoot(zs);
 		// Switched before the lance's hits end, so they soak up: exploded slots for the wave.
@@ -304,6 +307,8 @@ public class PlayTests : PlayScene
 		Assert.Equal("", Application.loadedLevelName);
 		Shoot(wave, false);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Score", 1000));
+		// The score scene runs at normal speed.
+		Assert.Equal(1, Time.timeScale);
 		Assert.True(S.V.TimerCountDown.GetTime() > 30);
 		Assert.Empty(Host.Exceptions);
 	}

@@ -18,7 +18,8 @@ public class SoundTests : HostTest
 	[Fact]
 	public void MusicIsLoadedOnceAUrlPlaysLoopingAndFadesOutInRealTime()
 	{
-		// Not read yet: loaded from the web host, then played.
+		// Not read yet: loaded from the web host, then played, also when asked again while loading.
+		AUDIO.PLAYBGM(Bgm);
 		AUDIO.PLAYBGM(Bgm);
 		Host.Frames(3);
 		AudioSource music = Music().GetChild(0).audio;
@@ -30,13 +31,23 @@ public class SoundTests : HostTest
 		Host.Frames(3);
 		Assert.Equal(1, Music().childCount);
 
-		// At the game-over screen's time scale the fade still takes real seconds.
+		string other = "http://www.media-host.example/zk2web/wav/other.wav";
+		AUDIO.READBGM(other);
+		Host.Frames(3);
+		AudioSource next = Music().GetChild(1).audio;
+
+		// At the game-over screen's time scale the fade still takes real seconds; music played meanwhile is not faded.
 		Time.timeScale = 0.000001f;
 		AUDIO.STOPBGM(1);
 		Host.RunSeconds(0.5f);
 		Assert.Equal(0.5f, music.volume, 2);
+		AUDIO.PLAYBGM(other);
 		Host.RunSeconds(0.6f);
 		Assert.Equal(0f, music.volume);
+		Assert.Equal(1f, next.volume);
+		// Played again after its fade, it is heard.
+		AUDIO.PLAYBGM(Bgm);
+		Assert.Equal(1f, music.volume);
 		Assert.Empty(Host.Exceptions);
 	}
 

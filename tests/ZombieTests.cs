@@ -36,9 +36,18 @@ public class ZombieTests : PlayScene
 		}
 		Assert.Equal(new[] { 0, 1, 1, 1 }, new[] { Play.m_numHeads, Play.m_numBodys, Play.m_numArms, Play.m_numLegs });
 		Assert.Empty(S.V.Obituary);
+		// The stand-up it was in goes on after the stagger.
+		Assert.True(z.animation["standup_walk"].enabled);
+		// Enabled again, as a zombie from the pool is, it tolerates its body hit anew.
+		z.gameObject.SetActive(false);
+		z.gameObject.SetActive(true);
+		z.WakeUp();
+		Touch(Part(z, "Hips"));
+		Host.RunSeconds(0.6f);
+		Assert.Equal(ZombieState.ALIVE, z.GetState());
 		Touch(Part(z, "Hips"));
 		Assert.Equal(ZombieState.HIT, z.GetState());
-		Assert.Equal(2, Play.m_numBodys);
+		Assert.Equal(3, Play.m_numBodys);
 		Assert.Empty(Host.Exceptions);
 	}
 

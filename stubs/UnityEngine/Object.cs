@@ -343,6 +343,11 @@ namespace UnityEngine
 			Coroutines.Stop(this, methodName);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Coroutines.Stop(this, null);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);
