@@ -74,11 +74,11 @@ public class AUDIO {
       // The fade keeps to the music that was current when it began, even if another is played.
       AUDIOOBJ ao = s_audio;
       float start = Time.realtimeSinceStartup ; 
-      float end   = (float)start + sec;
-      while( (float)Time.realtimeSinceStartup < (float)end ){
+      float end   = start + sec;
+      while( Time.realtimeSinceStartup < end ){
       	// Uses real time, so the fade also runs while timeScale is 0; with 3 seconds, volume is
       	// 0.5 after 1.5 seconds.
-      	float r = ((float)Time.realtimeSinceStartup - start ) / sec;
+      	float r = (Time.realtimeSinceStartup - start ) / sec;
       	ao.audio.volume = 1.0f - r;
       	yield return null;
       }

@@ -32,7 +32,7 @@ public class ArmChangeManager : MonoBehaviour {
 			m_armm.SetLanceRoll();
 		}
 
-		m_left += (float)num;
+		m_left += num;
 	}
 	
 	// Update is called once per frame

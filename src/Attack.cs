@@ -222,7 +222,7 @@ public class Attack
 			ZombieAIData d = ai_list[index];
 			
 			// Times add up: with an interval of 0.1, the show-up times are 0.1, 0.2 ... 1.0.
-			totalTime += (float)fl.interval ;
+			totalTime += fl.interval ;
 			d.showUpTime = totalTime;
 		}
 		

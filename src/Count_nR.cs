@@ -25,7 +25,7 @@ public class Count_nR : MonoBehaviour {
 		// Maps a digit value to a texture offset: 0 gives 1.0, 3 gives 0.7, 9 gives 0.1;
 		// fractional values land between glyphs, which makes the roll.
 		System.Func <float , float>  calcOffsetY = delegate(float d) { 
-			float h = (float)(10.0f - d) / 10.0f; 
+			float h = (10.0f - d) / 10.0f; 
 			return h;
 		}; 
 		

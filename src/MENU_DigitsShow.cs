@@ -52,7 +52,7 @@ public void Set(string numbers){
 }
 
 void SetNumber(int i,char c){
-    int n = (int)(c - '0');
+    int n = c - '0';
     // Rolling is stopped before the digit is set so that the coroutine does not overwrite the
     // offset.
     m_list[i].StopRotaion();

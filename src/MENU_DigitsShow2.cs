@@ -62,7 +62,7 @@ void Set_internalwork(string numbers){
 }
 
 void SetNumber(int i,char c){
-    int n = (int)(c - '0');
+    int n = c - '0';
 	// Protects against calls made before Start has built the list.
 	if(m_list != null){
 		if(m_notEnableRender){

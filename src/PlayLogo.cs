@@ -7,7 +7,7 @@ public class PlayLogo : MonoBehaviour
 
 	private void OnEnable()
 	{
-		base.StartCoroutine(Flow());
+		StartCoroutine(Flow());
 	}
 
 	private IEnumerator Flow()
@@ -18,7 +18,7 @@ public class PlayLogo : MonoBehaviour
 		{
 			yield return null;
 		}
-		base.gameObject.active = false;
+		gameObject.active = false;
 		Application.LoadLevel("MENU");
 	}
 }

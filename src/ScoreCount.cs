@@ -85,7 +85,7 @@ public class ScoreCount : MonoBehaviour {
 		{
 			// Only whole points are moved; the fractional part carries over to the next frame.
 			int iupd = (int)m_upd;
-			m_upd -= (int)iupd;
+			m_upd -= iupd;
 			
 			int count = Mathf.Min(m_addCounter,iupd);
 			m_addCounter -= count;
