@@ -62,9 +62,6 @@ public class AttackEnterDoor : MonoBehaviour {
         ref RoomSetting rs
     )
     {
-        ZombieAIGroupData gdq = rs.GetGroupData(group);
-        
-        
         ZombieEnterDoorData ed = new ZombieEnterDoorData();
         ed.group = group;
         ed.mode = mode;

@@ -77,9 +77,6 @@ public class AttackFalldown
         ref RoomSetting rs
     )
     {
-        ZombieAIGroupData gdq = rs.GetGroupData(group);
-        
-        
         ZombieFalldownData fd = new ZombieFalldownData();
         fd.group = group;
         fd.rest = rest;

@@ -114,7 +114,6 @@ public class AttackSelect {
                     }
                     case SELECT_BIAS.SIDE:
                     {
-                        System.Collections.Generic.List<ZombieAIData> side_list = new System.Collections.Generic.List<ZombieAIData>();
                         // Chooses the left or right edge with equal odds.
                         int iRight = Random.Range(0,2);
                         if(iRight == 0)

@@ -29,14 +29,7 @@ public class HtmlGui : MonoBehaviour {
 		PlayerPrefs.SetFloat("LifeLevel", 100.0f);
 		PlayerPrefs.SetInt("SCORE", 0);
 
-		int n;
-		try {
-			n = num;
-		}
-		catch {
-			n = G.SceneNum;
-		}
-		G.SceneNum = n;
+		G.SceneNum = num;
 
 
 		V.gameObject.SetActive(false);

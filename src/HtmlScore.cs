@@ -178,7 +178,7 @@ public class HtmlScore
 	}
 	public static void Continue(HWOBJ w)
 	{
-		double res = COUNT(w);
+		COUNT(w);
 		// Without the "PLAY" flag the score is still saved, but the level does not advance.
 		if (PlayerPrefs.GetInt("PLAY", 0) == 0) {
 			return;
@@ -201,7 +201,7 @@ public class HtmlScore
 	{
 		PlayerPrefs.SetInt("PLAY", 0);
 
-		double res = COUNT(w);
+		COUNT(w);
 
 		exec_setscore.SET();
 	}

@@ -6,7 +6,5 @@ public class LanceRoll : MonoBehaviour {
 	void Update () {
 		// Spins around local Z at m_speed degrees per second.
 		transform.RotateAroundLocal(Vector3.forward, m_speed*Time.deltaTime);
-
-		Vector3 p1 = S.V.Marker.GetHitPosition();
 	}
 }

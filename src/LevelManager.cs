@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using AttackGroup = System.Int32;
-
 public class LevelManager : MonoBehaviour {
 
 	public BuildingData m_buildingData; // csv -> object
@@ -57,7 +55,6 @@ public class LevelManager : MonoBehaviour {
 
 	private void ReadCSV(string filename)
 	{
-		LevelManager bdm = this;
 		string url = Application.dataPath + "/Resources/BDCSV/" + filename + ".csv.txt";
 
 		List<RoomSetting> list = new List<RoomSetting>();
@@ -94,7 +91,7 @@ public class LevelManager : MonoBehaviour {
 				RoomSetting data = new RoomSetting();
 				data.roomType = roomType;
 				data.mapType = mapType;
-				data.cmd = words[3];
+				data.cmd = cmd;
 				data.rateOfMeteo = rate[0];
 				data.rateOfStar = rate[1];
 				data.rateOfMoon = rate[2];
@@ -111,8 +108,8 @@ public class LevelManager : MonoBehaviour {
 			}
 		}
 
-		bdm.m_buildingData.name = filename;
-		bdm.m_buildingData.roomSettings = list.ToArray();
+		m_buildingData.name = filename;
+		m_buildingData.roomSettings = list.ToArray();
 	}
 
 	// (100.0|0.0|0.0|0.0)

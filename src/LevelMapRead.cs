@@ -79,8 +79,6 @@ public class LevelMapRead : MonoBehaviour {
 	{
 		Init();
 		LevelMapRandom map = GetLevelMapRandom(type.ToString());
-		
-		List<Vector3> list = new List<Vector3>();
 
 		int counter = 0;
 

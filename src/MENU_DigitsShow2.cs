@@ -27,7 +27,6 @@ void Set_internalwork(string numbers){
       bool bFirst = false;
       for(int i = 0 ; i < m_list.Length ;i++){
          
-         bool bDone = false;
          if(i < numbers.Length){
              char c = numbers[i];
              // Leading zeros become blanks, but the final cell always gets its digit.
@@ -38,7 +37,6 @@ void Set_internalwork(string numbers){
                  bFirst = true;
                  if(c >= '0' && c <= '9'){
                      SetNumber(i,c);
-                     bDone = true;
                  }
              }
          }
@@ -47,12 +45,10 @@ void Set_internalwork(string numbers){
    }
    else{
       for(int i = 0 ; i < m_list.Length ;i++){
-         bool bDone = false;
          if(i < numbers.Length){
              char c = numbers[i];
              if(c >= '0' && c <= '9'){
                  SetNumber(i,c);
-                 bDone = true;
              }
              
          }

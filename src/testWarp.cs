@@ -25,7 +25,6 @@ public class testWarp : MonoBehaviour
 			go.transform.position = m_camera.transform.TransformPoint(Vector3.forward * (m_firstPoint + m_len * i));
 			list.Add(go);
 		}
-		var cameraPos = m_camera.transform.position;
 		// Needs m_max of at least 1, otherwise indexing the empty list throws.
 		var lastPos = list[list.Count - 1].transform.position;
 		// iTweenアニメーション

@@ -384,7 +384,7 @@ public class zbController : MonoBehaviour {
         // there.
         transform.position = new Vector3(tgt.transform.position.x, transform.position.y, tgt.transform.position.z);
 
-        animation[m_curAnimation].time = saveTime; ;
+        animation[m_curAnimation].time = saveTime;
         animation.Play(m_curAnimation);
     }
 
@@ -575,7 +575,6 @@ public class zbController : MonoBehaviour {
             if (m_state == ZombieState.SOAKUPBODYSTART) {
                 float s = 1.0f;
                 Vector3 orgScane = transform.localScale;
-                s = 1.0f;
                 // Shrinks the zombie to nothing at m_soakUp2_speed per second; at speed 1 that
                 // takes about one second.
                 while (s > 0.0f) {

@@ -73,7 +73,6 @@ public class zbLocater : MonoBehaviour
 			total = 300;
 		}
 
-		int numOfMeteo = total;
 		List<zbController> vdepot = new List<zbController>();
 
 		// Instantiates n inactive copies of a prefab; the first n * rateBlack / 100 are turned
@@ -123,7 +122,7 @@ public class zbLocater : MonoBehaviour
 			}
 		}
 
-		act(numOfMeteo,m_prefabMeteo,0);
+		act(total,m_prefabMeteo,0);
 
 		// Moves entries at random into m_depot, so the black ones are not taken first.
 		while (vdepot.Count > 0) {
@@ -138,10 +137,7 @@ public class zbLocater : MonoBehaviour
 		yield return new WaitForEndOfFrame ();
 
 		m_floor = m_room.GetFloor ();
-		float wide = m_floor.renderer.bounds.size.x;
-		float floorY = m_floor.renderer.bounds.center.y + m_floor.renderer.bounds.extents.y + 0;
-		
-		float len = wide / (m_numOfZombies+3);
+		float floorY = m_floor.renderer.bounds.center.y + m_floor.renderer.bounds.extents.y;
 	
 		ZombieAIData [] zaidList = Attack.CreateAIData_Default(m_room.m_roomSetting);
 		// One entry and one slot a placed zombie; m_numOfZombies must not exceed the 10 grid spots.
@@ -260,12 +256,6 @@ public class zbLocater : MonoBehaviour
 		
 		ZombieAIData [] list = Attack.CreateAIData_Roof (m_room.m_roomSetting,roof_index);
 
-		ZombieFalldownData fd = m_room.m_roomSetting.GetFalldownData (roof_index);
-
-		int vz = fd.num_front + fd.num_random + fd.num_side;
-		// vz is capped at 10 but is not used; m_numOfZombies sets how many arrivals are drawn.
-		if(vz > 10)vz = 10;
-
 		Vector3 [] poss = zbLocation.GetRandom(m_numOfZombies);
 
 		m_listRevive = new List<zbController>();
@@ -293,8 +283,7 @@ public class zbLocater : MonoBehaviour
 	/// </summary>
 	IEnumerator PropagetReviveZombiesFlow (System.Action act)
 	{
-		var floor = m_floor;
-		float floorY = floor.renderer.bounds.center.y + floor.renderer.bounds.extents.y + 0;
+		float floorY = m_floor.renderer.bounds.center.y + m_floor.renderer.bounds.extents.y;
 
 		var t = Time.time;
 		
@@ -336,8 +325,6 @@ public class zbLocater : MonoBehaviour
 	{
 		ZombieAIData data = Attack.CreateAIData_Door (m_room.m_roomSetting, door_index, pos);
 
-		ZombieEnterDoorData ed = m_room.m_roomSetting.GetEnterDoorData (door_index);
-		
 		zbController z =  GetNewZombie ();
 		z.m_zbAIData = data;
 		data.control = z;	// soft link
@@ -361,8 +348,7 @@ public class zbLocater : MonoBehaviour
 			return;
 		}
 
-		var floor = m_floor;
-		float floorY = floor.renderer.bounds.center.y + floor.renderer.bounds.extents.y + 0;
+		float floorY = m_floor.renderer.bounds.center.y + m_floor.renderer.bounds.extents.y;
 		Vector3 fixedPos = new Vector3(i_pos.x,floorY,i_pos.z);
 
 		var newZom = SetupEnterZombie (numindex, door_index, fixedPos);
