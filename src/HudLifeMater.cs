@@ -85,8 +85,8 @@ public class HudLifeMater : MonoBehaviour {
 		if(!bMoveing)
 		{
 			// Wobble speed grows with lost life and is zero at full life.
-			float ttt = m_shake_k*(100.0f-m_scale);
-			return m_shake_scale * Mathf.Sin( ttt * Time.time );
+			float speed = m_shake_k*(100.0f-m_scale);
+			return m_shake_scale * Mathf.Sin( speed * Time.time );
 		}
 		return 0;
 	}

@@ -124,11 +124,11 @@ public class ranking
 
 	static data[] Parse(string text)
 	{
-		var LIST = new List<data>();
+		var list = new List<data>();
 		string[] dd = text.Split(',');
 		int mode = 0;
 		int nn = -1;
-		data zll = null;
+		data entry = null;
 		for( int ii=0; ii<dd.Length; ii++ ) {
 			string pp = dd[ii];
 			switch(mode) {
@@ -143,21 +143,21 @@ public class ranking
 				switch(pp) {
 				case "idx":
 					nn = int.Parse(dd[ii+1]);
-					if (zll != null) LIST.Add(zll);
-					zll = new data();
+					if (entry != null) list.Add(entry);
+					entry = new data();
 					break;
 				case "id":
-					zll.id = int.Parse(dd[ii+1]);
+					entry.id = int.Parse(dd[ii+1]);
 					break;
 				case "score":
-					zll.score = int.Parse(dd[ii+1]);
+					entry.score = int.Parse(dd[ii+1]);
 					break;
 				}
 				break;
 			}
 		}
-		if (zll != null) LIST.Add(zll);
-		return LIST.ToArray();
+		if (entry != null) list.Add(entry);
+		return list.ToArray();
 	}
 
 }

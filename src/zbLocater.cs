@@ -85,15 +85,15 @@ public class zbLocater : MonoBehaviour
 			List<zbController> l = new List<zbController>();
 			for (int i=0; i<n; i++) 
 			{
-				GameObject newFish = (GameObject)GameObject.Instantiate(prefab);
+				GameObject newZombie = (GameObject)GameObject.Instantiate(prefab);
 
-				zbController zi = newFish.GetComponent<zbController>();
+				zbController zi = newZombie.GetComponent<zbController>();
 				zi.name = prefab.name + "_" + i;
 				zi.transform.parent = this.transform;
 				
-				newFish.GetComponent<zbCostume>().Init ();
+				newZombie.GetComponent<zbCostume>().Init ();
 
-				newFish.SetActiveRecursively(false);
+				newZombie.SetActiveRecursively(false);
 				l.Add (zi);
 			}
 			// The value is truncated, so with rate 0, as used below, none turn black.
