@@ -1,4 +1,4 @@
-// The start: plays the host's part (the menu, the play and score scenes, the ranking page) around the game's scripts,
+// The example: plays the host's part (the menu, the play and score scenes, the ranking page) around the game's scripts,
 // for the level and the parts hit given on the command line.
 using System;
 using UnityEngine;
