@@ -7,13 +7,8 @@ public class Room : MonoBehaviour {
 	private GameObject m_floor;
 	
 	public Bounds GetBounds(){
-		Renderer[] renderers = GetComponentsInChildren<Renderer>(true);
 		// Throws if the room has no renderers; inactive children count too.
-		Bounds b = renderers[0].bounds;
-		for( int i = 1 ; i < renderers.Length ; ++i ){
-			b.Encapsulate( renderers[i].bounds );
-		}
-		return b;
+		return gameObject.GetCompoundRendererBounds();
 	}
 	
 	public zbLocater GetZbLocator(){

@@ -80,7 +80,7 @@ public static class ca {
 		}
 	}
 
-	// The bounds of the renderers of go and its children, as Room.GetBounds.
+	// The bounds of the renderers of go and its children, inactive ones too; Room.GetBounds gives its room's.
 	public static Bounds GetCompoundRendererBounds(this GameObject go)
 	{
 		Renderer[] renderers = go.GetComponentsInChildren<Renderer>(true);
